@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using log4net;
+using log4net.Config;
 using Xunit;
 
 namespace BeatDetectImport.Tests
@@ -43,6 +44,21 @@ namespace BeatDetectImport.Tests
             File.WriteAllText(input, "no audio");
 
             Assert.False(detect.BeatDetection(input, Path.Combine(dir, "beats.txt"), -40));
+        }
+
+        [Fact]
+        public void LogsTheErrorsToBeatDetectImportLogInApplicationData()
+        {
+            XmlConfigurator.Configure(new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BeatDetectImport.log.config")));
+            string input = Path.Combine(dir, "text.wav");
+            File.WriteAllText(input, "no audio");
+
+            detect.BeatDetection(input, Path.Combine(dir, "beats.txt"), -40);
+
+            string log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "BeatDetectImport.log");
+            using(StreamReader reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))) {
+                Assert.Contains("BeatDetectImport: Error received!  - Error: could not open input file " + input, reader.ReadToEnd());
+            }
         }
 
         [Fact]
