@@ -40,18 +40,14 @@ namespace BeatDetectImport.Tests
         [Fact]
         public void FailsOnInputAubiotrackCannotRead()
         {
-            string input = Path.Combine(dir, "text.wav");
-            File.WriteAllText(input, "no audio");
-
-            Assert.False(detect.BeatDetection(input, Path.Combine(dir, "beats.txt"), -40));
+            Assert.False(detect.BeatDetection(WriteTextAsWav(), Path.Combine(dir, "beats.txt"), -40));
         }
 
         [Fact]
         public void LogsTheErrorsToBeatDetectImportLogInApplicationData()
         {
             XmlConfigurator.Configure(new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BeatDetectImport.log.config")));
-            string input = Path.Combine(dir, "text.wav");
-            File.WriteAllText(input, "no audio");
+            string input = WriteTextAsWav();
 
             detect.BeatDetection(input, Path.Combine(dir, "beats.txt"), -40);
 
@@ -65,6 +61,13 @@ namespace BeatDetectImport.Tests
         public void FailsWhenOutputCannotBeOpened()
         {
             Assert.False(detect.BeatDetection("clicks.wav", Path.Combine(dir, "missing", "beats.txt"), -40));
+        }
+
+        private string WriteTextAsWav()
+        {
+            string path = Path.Combine(dir, "text.wav");
+            File.WriteAllText(path, "no audio");
+            return path;
         }
 
         private static void WriteClickTrack(string path)
