@@ -67,20 +67,16 @@ namespace BeatDetectImport
 
         private void worker_ErrorDataReceived(object sender, DataReceivedEventArgs e)
         {
-            string eMessage = e.Data;
-
-            if(!string.IsNullOrEmpty(eMessage)) {
-                Log.Info("BeatDetectImport: Error received!  - " + eMessage);
+            if(!string.IsNullOrEmpty(e.Data)) {
+                Log.Info("BeatDetectImport: Error received!  - " + e.Data);
                 retVal = false;
             }
         }
 
         private void worker_OutputDataReceived(object sender, DataReceivedEventArgs e)
         {
-            string oString = e.Data;
-
-            if(!string.IsNullOrEmpty(oString)) {
-                writer.WriteLine(oString);
+            if(!string.IsNullOrEmpty(e.Data)) {
+                writer.WriteLine(e.Data);
                 count++;
             }
         }
